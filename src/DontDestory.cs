@@ -1,0 +1,14 @@
+using System;
+using UnityEngine;
+
+public class DontDestory : MonoBehaviour
+{
+	private void Start()
+	{
+		UnityEngine.Object.DontDestroyOnLoad(base.transform.gameObject);
+	}
+
+	private void Update()
+	{
+	}
+}

@@ -1,0 +1,75 @@
+using UnityEngine;
+
+public class SDKConnect : MonoBehaviour
+{
+    void Awake()
+    {
+       
+        
+        
+
+    }
+
+    void PayCBFunc(PlatformConnectManager.PayResult result)
+    {
+       
+        if (result == PlatformConnectManager.PayResult.Success)
+        {
+            //支付成功充钱
+            
+            
+            if (lalala.paycode == "1")
+            {
+                PlayerPrefs.SetFloat("RATIO", 2);
+                Debug.Log("1");
+            }
+            if (lalala.paycode == "2")
+            {
+                PlayerPrefs.SetFloat("RATIO", 3);
+                Debug.Log("2");
+            }
+            if (lalala.paycode == "3")
+            {
+                PlayerPrefs.SetFloat("RATIO", 4);
+                Debug.Log("3");
+            }
+            if (lalala.paycode == "4")
+            {
+                PlayerPrefs.SetInt("longban", 1);
+                Debug.Log("4");
+            }
+            if (lalala.paycode == "5")
+            {
+                PlayerPrefs.SetInt("buyGameMode", 1);
+                Debug.Log("5");
+            }
+            if (lalala.paycode == "6")
+            {
+                PlayerPrefs.SetInt("givemoney", 1);
+                Debug.Log("6");
+            }
+        }
+
+        
+    }
+
+    void EnableVoiceCBFunc()
+    {
+        PlayerPrefs.SetInt("sounds", 1);
+        AudioListener[] temp = FindObjectsOfType<AudioListener>();
+        foreach (AudioListener audio in temp)
+        {
+            audio.enabled = true;
+        }
+    }
+
+    void CloseVoiceCBFunc()
+    {
+        PlayerPrefs.SetInt("sounds", 0);
+        AudioListener[] temp = FindObjectsOfType<AudioListener>();
+        foreach (AudioListener audio in temp)
+        {
+            audio.enabled = false;
+        }
+    }
+}
