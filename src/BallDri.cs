@@ -27,8 +27,8 @@ public class BallDri : MonoBehaviour
 
 	private void Start()
 	{
-		this.initGame();
 		this.cubeCount = PlayerPrefs.GetInt("cubecount", 0);
+		this.initGame();
 	}
 
 	private void Update()

@@ -4,10 +4,9 @@ public class SDKConnect : MonoBehaviour
 {
     void Awake()
     {
-       
-        
-        
-
+        PlatformConnectManager.Instance.PayCB += PayCBFunc;
+        PlatformConnectManager.Instance.CloseVoiceCB += CloseVoiceCBFunc;
+        PlatformConnectManager.Instance.EnableVoiceCB += EnableVoiceCBFunc;
     }
 
     void PayCBFunc(PlatformConnectManager.PayResult result)

@@ -214,7 +214,7 @@ public class lalala : MonoBehaviour
     {
         if (PlayerPrefs.GetInt("buyGameMode") == 1)
         {
-            PlayerPrefs.SetInt("GameMode", 0);
+            PlayerPrefs.SetInt("GameMode", 1);
             Application.LoadLevel(1);
         }
         else
