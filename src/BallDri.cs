@@ -100,7 +100,7 @@ public class BallDri : MonoBehaviour
 				else
 				{
 					this.cubeGroup.transform.GetComponent<newGameMode>().level = 1;
-					this.currDri *= 2f;
+					this.nextDri *= 2f;
 				}
 				Time.timeScale = 0f;
 			}

@@ -20,18 +20,7 @@ namespace UnityEngine
 		public static void Load(int index)
 		{
 			Engine.pending = -1;
-			foreach (GameObject g in Engine.scene.ToList())
-			{
-				Transform root = g.transform;
-				while (root.parent != null)
-				{
-					root = root.parent;
-				}
-				if (!root.gameObject.kept)
-				{
-					Object.Destroy(g);
-				}
-			}
+			Engine.scene.Where(g => !g.kept).ToList().ForEach(Object.Destroy);
 			Engine.level = index;
 			Engine.levels[index]();
 		}
@@ -55,10 +44,7 @@ namespace UnityEngine
 			Input.held = false;
 		}
 
-		public static List<T> Live<T>()
-		{
-			return Engine.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
-		}
+		public static List<T> Live<T>() => Engine.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
 
 		public static bool Send(Component target, string methodName, object value)
 		{
@@ -139,15 +125,9 @@ namespace UnityEngine
 	{
 		internal virtual bool Dead => false;
 
-		public static bool operator ==(Object a, Object b)
-		{
-			return (a is null || a.Dead) && (b is null || b.Dead) || ReferenceEquals(a, b);
-		}
+		public static bool operator ==(Object a, Object b) => (a is null || a.Dead) && (b is null || b.Dead) || ReferenceEquals(a, b);
 
-		public static bool operator !=(Object a, Object b)
-		{
-			return !(a == b);
-		}
+		public static bool operator !=(Object a, Object b) => !(a == b);
 
 		public static Object Instantiate(Object original)
 		{
@@ -188,7 +168,10 @@ namespace UnityEngine
 
 		public static void DontDestroyOnLoad(Object target)
 		{
-			((GameObject)target).kept = true;
+			foreach (GameObject g in ((GameObject)target).Tree())
+			{
+				g.kept = true;
+			}
 		}
 
 		public static T FindObjectOfType<T>() where T : Object
@@ -225,10 +208,7 @@ namespace UnityEngine
 		public Transform transform => (Transform)this.components[0];
 		public bool activeInHierarchy => this.activeSelf && (this.transform.parent == null || this.transform.parent.gameObject.activeInHierarchy);
 
-		internal IEnumerable<GameObject> Tree()
-		{
-			return this.transform.children.SelectMany(c => c.gameObject.Tree()).Prepend(this);
-		}
+		internal IEnumerable<GameObject> Tree() => this.transform.children.SelectMany(c => c.gameObject.Tree()).Prepend(this);
 
 		public T AddComponent<T>() where T : Component, new()
 		{
@@ -237,15 +217,9 @@ namespace UnityEngine
 			return component;
 		}
 
-		public T GetComponent<T>()
-		{
-			return this.components.OfType<T>().FirstOrDefault();
-		}
+		public T GetComponent<T>() => this.components.OfType<T>().FirstOrDefault();
 
-		public void SetActive(bool value)
-		{
-			this.activeSelf = value;
-		}
+		public void SetActive(bool value) => this.activeSelf = value;
 
 		public void SendMessage(string methodName, object value = null)
 		{
@@ -260,10 +234,7 @@ namespace UnityEngine
 			}
 		}
 
-		public static GameObject Find(string name)
-		{
-			return Engine.scene.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
-		}
+		public static GameObject Find(string name) => Engine.scene.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
 	}
 
 	public class Component : Object
@@ -276,10 +247,7 @@ namespace UnityEngine
 		public Camera camera => this.GetComponent<Camera>();
 		public AudioSource audio => this.GetComponent<AudioSource>();
 
-		public T GetComponent<T>()
-		{
-			return this.gameObject.GetComponent<T>();
-		}
+		public T GetComponent<T>() => this.gameObject.GetComponent<T>();
 
 		internal virtual Component Copy(GameObject owner)
 		{
@@ -314,10 +282,7 @@ namespace UnityEngine
 			set => this.local = this.up == null ? value : value - this.up.position;
 		}
 
-		public void Translate(Vector3 translation)
-		{
-			this.position += translation;
-		}
+		public void Translate(Vector3 translation) => this.position += translation;
 	}
 
 	public class Behaviour : Component
@@ -338,10 +303,7 @@ namespace UnityEngine
 			return copy;
 		}
 
-		public static void print(object message)
-		{
-			Console.WriteLine(message);
-		}
+		public static void print(object message) => Console.WriteLine(message);
 	}
 
 	public class BoxCollider : Component
@@ -356,10 +318,7 @@ namespace UnityEngine
 	{
 		public bool isPlaying;
 
-		public void Play()
-		{
-			this.isPlaying = true;
-		}
+		public void Play() => this.isPlaying = true;
 	}
 
 	public class Camera : Behaviour
@@ -370,10 +329,7 @@ namespace UnityEngine
 		private float Scale => this.rect.height * Screen.height / 2f / this.orthographicSize;
 		private Vector3 Center => new Vector3((this.rect.x + this.rect.width / 2f) * Screen.width, (this.rect.y + this.rect.height / 2f) * Screen.height, 0f);
 
-		public Vector3 WorldToScreenPoint(Vector3 position)
-		{
-			return this.Center + (position - this.transform.position) * this.Scale;
-		}
+		public Vector3 WorldToScreenPoint(Vector3 position) => this.Center + (position - this.transform.position) * this.Scale;
 
 		public Ray ScreenPointToRay(Vector3 position)
 		{
