@@ -5,7 +5,7 @@ using UnityEngine;
 
 public static class Scenes
 {
-	public static GameObject Make(string name, float x, float y, Transform parent = null)
+	public static GameObject Make(string name, Transform parent = null, float x = 0f, float y = 0f)
 	{
 		GameObject g = new GameObject(name);
 		g.transform.position = new Vector3(x, y, 0f);
@@ -18,7 +18,7 @@ public static class Scenes
 
 	public static GameObject Box(string name, float x, float y, float width, float height)
 	{
-		GameObject g = Scenes.Make(name, x, y);
+		GameObject g = Make(name, null, x, y);
 		g.transform.localScale = new Vector3(width, height, 1f);
 		g.AddComponent<BoxCollider>();
 		return g;
@@ -26,7 +26,7 @@ public static class Scenes
 
 	private static GameObject MainCamera(float x, float y, float size)
 	{
-		GameObject g = Scenes.Make("Main Camera", x, y);
+		GameObject g = Make("Main Camera");
 		g.tag = "MainCamera";
 		g.transform.position = new Vector3(x, y, -10f);
 		g.AddComponent<Camera>().orthographicSize = size;
@@ -43,26 +43,26 @@ public static class Scenes
 
 	public static void Menu()
 	{
-		Scenes.MainCamera(0f, 0f, 5f);
-		GameObject platform = Scenes.Make("PlatformConnectManager", 0f, 0f);
+		MainCamera(0f, 0f, 5f);
+		GameObject platform = Make("PlatformConnectManager");
 		platform.AddComponent<PlatformConnectManager>();
 		platform.AddComponent<SDKConnect>();
 		platform.AddComponent<DontDestory>();
-		GameObject viewport = Scenes.Make("viewport", 0f, 0f);
+		GameObject viewport = Make("viewport");
 		viewport.AddComponent<Camera>();
 		UIViewport view = viewport.AddComponent<UIViewport>();
-		view.topLeft = Scenes.Make("topLeft", -2f, 2f, viewport.transform).transform;
-		view.bottomRight = Scenes.Make("bottomRight", 2f, -2f, viewport.transform).transform;
-		Transform ui = Scenes.Make("UI", 0f, 0f).transform;
+		view.topLeft = Make("topLeft", viewport.transform, -2f, 2f).transform;
+		view.bottomRight = Make("bottomRight", viewport.transform, 2f, -2f).transform;
+		Transform ui = Make("UI").transform;
 		lalala menu = ui.gameObject.AddComponent<lalala>();
-		menu.Store = Scenes.Make("Store", 0f, 0f, ui).transform;
-		menu.mode = Scenes.Make("mode", 0f, 0f, ui).transform;
-		menu.message = Scenes.Make("message", 0f, 0f, ui).transform;
-		menu.tipPanle = Scenes.Make("tipPanle", 0f, 0f, ui);
-		menu.tip = Scenes.Make("tip", 0f, 0f, menu.tipPanle.transform);
+		menu.Store = Make("Store", ui).transform;
+		menu.mode = Make("mode", ui).transform;
+		menu.message = Make("message", ui).transform;
+		menu.tipPanle = Make("tipPanle", ui);
+		menu.tip = Make("tip", menu.tipPanle.transform);
 		menu.tip.AddComponent<UILabel>();
-		menu.yimaoqian = Scenes.Make("yimaoqian", 2f, -2f, menu.Store);
-		Transform[] buy = Enumerable.Range(1, 6).Select(i => Scenes.Make("buy" + i, i - 4f, 1f, menu.Store).transform).ToArray();
+		menu.yimaoqian = Make("yimaoqian", menu.Store, 2f, -2f);
+		Transform[] buy = Enumerable.Range(1, 6).Select(i => Make("buy" + i, menu.Store, i - 4f, 1f).transform).ToArray();
 		(menu.buy1, menu.buy2, menu.buy3, menu.buy4, menu.buy5, menu.buy6) = (buy[0], buy[1], buy[2], buy[3], buy[4], buy[5]);
 		foreach (Transform panel in new[] { menu.Store, menu.mode, menu.message, menu.tipPanle.transform })
 		{
@@ -72,34 +72,34 @@ public static class Scenes
 
 	public static void Game()
 	{
-		Scenes.MainCamera(3f, 0.75f, 6f).AddComponent<Score>();
-		Scenes.Box("bg", 3f, 0.75f, 30f, 20f).transform.position = new Vector3(3f, 0.75f, 10f);
-		Scenes.Box("wall_left", -2f, 0.75f, 1f, 12f);
-		Scenes.Box("wall_right", 8f, 0.75f, 1f, 12f);
-		Scenes.Box("wall_top", 3f, 5.5f, 11f, 1f);
-		Scenes.Box("wall_bottom", 3f, -4f, 11f, 1f);
-		GameObject player = Scenes.Box("Player", 3f, -2.5f, 1f, 0.3f);
+		MainCamera(3f, 0.75f, 6f).AddComponent<Score>();
+		Box("bg", 3f, 0.75f, 30f, 20f).transform.position = new Vector3(3f, 0.75f, 10f);
+		Box("wall_left", -2f, 0.75f, 1f, 12f);
+		Box("wall_right", 8f, 0.75f, 1f, 12f);
+		Box("wall_top", 3f, 5.5f, 11f, 1f);
+		Box("wall_bottom", 3f, -4f, 11f, 1f);
+		GameObject player = Box("Player", 3f, -2.5f, 1f, 0.3f);
 		player.AddComponent<PlayerCtrl>();
-		GameObject particles = Scenes.Make("particles", 0f, 0f);
+		GameObject particles = Make("particles");
 		Engine.Prefab(particles);
-		GameObject group = Scenes.Make("CubeGroup", 0f, 0f);
+		GameObject group = Make("CubeGroup");
 		newGameMode bricks = group.AddComponent<newGameMode>();
-		Transform[] cubes = Enumerable.Range(1, 4).Select(i => Scenes.Make("cube" + i, 0f, 0f).transform).ToArray();
+		Transform[] cubes = Enumerable.Range(1, 4).Select(i => Make("cube" + i).transform).ToArray();
 		foreach (Transform cube in cubes)
 		{
 			cube.gameObject.tag = "cube";
-			Scenes.Box("box", 0f, 0f, 0.9f, 0.5f).transform.parent = cube;
+			Box("box", 0f, 0f, 0.9f, 0.5f).transform.parent = cube;
 			Engine.Prefab(cube.gameObject);
 		}
 		(bricks.cube1, bricks.cube2, bricks.cube3, bricks.cube4) = (cubes[0], cubes[1], cubes[2], cubes[3]);
 		Engine.Prefab(group);
-		GameObject revive = Scenes.Make("fuhuobbuttom", 3f, 0f);
+		GameObject revive = Make("fuhuobbuttom", null, 3f, 0f);
 		revive.SetActive(false);
-		GameObject ball = Scenes.Box("ball", 3f, 0f, 0.3f, 0.3f);
+		GameObject ball = Box("ball", 3f, 0f, 0.3f, 0.3f);
 		ball.AddComponent<AudioSource>();
 		BallDri dri = ball.AddComponent<BallDri>();
 		(dri.particles_1, dri.player, dri.cubeGroup, dri.fuhuobbuttom) = (particles.transform, player.transform, group.transform, revive);
-		Scenes.Make("UI", 0f, 0f).AddComponent<lalala>().ball = ball.transform;
+		Make("UI").AddComponent<lalala>().ball = ball.transform;
 	}
 }
 

@@ -123,15 +123,15 @@ namespace UnityEngine
 
 	public class Object
 	{
-		internal virtual bool Dead => false;
+		internal GameObject Owner => this as GameObject ?? ((Component)this).gameObject;
 
-		public static bool operator ==(Object a, Object b) => (a is null || a.Dead) && (b is null || b.Dead) || ReferenceEquals(a, b);
+		public static bool operator ==(Object a, Object b) => (a is null || a.Owner.destroyed) && (b is null || b.Owner.destroyed) || ReferenceEquals(a, b);
 
 		public static bool operator !=(Object a, Object b) => !(a == b);
 
 		public static Object Instantiate(Object original)
 		{
-			GameObject source = original as GameObject ?? ((Component)original).gameObject;
+			GameObject source = original.Owner;
 			GameObject copy = Object.Clone(source, null);
 			copy.name += "(Clone)";
 			copy.activeSelf = true;
@@ -141,7 +141,7 @@ namespace UnityEngine
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			Object copy = Object.Instantiate(original);
-			(copy as GameObject ?? ((Component)copy).gameObject).transform.position = position;
+			copy.Owner.transform.position = position;
 			return copy;
 		}
 
@@ -149,6 +149,7 @@ namespace UnityEngine
 		{
 			GameObject copy = new GameObject(source.name) { tag = source.tag, activeSelf = source.activeSelf };
 			copy.components = source.components.Select(c => c.Copy(copy)).ToList();
+			copy.components.OfType<MonoBehaviour>().ToList().ForEach(b => b.awoken = b.started = false);
 			copy.transform.children = new List<Transform>();
 			copy.transform.up = parent;
 			parent?.children.Add(copy.transform);
@@ -174,15 +175,9 @@ namespace UnityEngine
 			}
 		}
 
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			return Engine.Live<T>().FirstOrDefault();
-		}
+		public static T FindObjectOfType<T>() where T : Object => Engine.Live<T>().FirstOrDefault();
 
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			return Engine.Live<T>().ToArray();
-		}
+		public static T[] FindObjectsOfType<T>() where T : Object => Engine.Live<T>().ToArray();
 	}
 
 	public class GameObject : Object
@@ -202,7 +197,6 @@ namespace UnityEngine
 			Engine.scene.Add(this);
 		}
 
-		internal override bool Dead => this.destroyed;
 		public GameObject gameObject => this;
 
 		public Transform transform => (Transform)this.components[0];
@@ -240,7 +234,6 @@ namespace UnityEngine
 	public class Component : Object
 	{
 		public GameObject gameObject;
-		internal override bool Dead => this.gameObject.destroyed;
 		public Transform transform => this.gameObject.transform;
 		public string name => this.gameObject.name;
 		public string tag => this.gameObject.tag;
@@ -249,7 +242,7 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => this.gameObject.GetComponent<T>();
 
-		internal virtual Component Copy(GameObject owner)
+		internal Component Copy(GameObject owner)
 		{
 			Component copy = (Component)this.MemberwiseClone();
 			copy.gameObject = owner;
@@ -295,13 +288,6 @@ namespace UnityEngine
 		internal bool awoken;
 		internal bool started;
 		internal bool Running => this.enabled && this.gameObject.inScene && this.gameObject.activeInHierarchy;
-
-		internal override Component Copy(GameObject owner)
-		{
-			MonoBehaviour copy = (MonoBehaviour)base.Copy(owner);
-			copy.awoken = copy.started = false;
-			return copy;
-		}
 
 		public static void print(object message) => Console.WriteLine(message);
 	}

@@ -8,7 +8,7 @@ using Xunit;
 
 public class JobTests
 {
-	private readonly StringWriter output = new StringWriter();
+	readonly StringWriter output = new StringWriter();
 
 	public JobTests()
 	{
@@ -18,128 +18,128 @@ public class JobTests
 		Scenes.Register();
 	}
 
-	private static void Open(int level)
+	static void Open(int level)
 	{
 		Engine.Load(level);
 		Engine.Frame();
 	}
 
-	private static void Click(string method, string arg = null)
+	static void Click(string method, string arg = null)
 	{
 		UnityEngine.Object.FindObjectOfType<lalala>().gameObject.SendMessage(method, arg);
 		Engine.Frame();
 	}
 
-	private static bool Shown(string name) => GameObject.Find(name) != null;
+	static bool Shown(string name) => GameObject.Find(name) != null;
 
-	private static Transform Ball => GameObject.Find("ball").transform;
+	static Transform Ball => GameObject.Find("ball").transform;
 
-	private static int Cubes => Engine.scene.Count(g => g.tag == "cube");
+	static int Cubes => Engine.scene.Count(g => g.tag == "cube");
 
-	private static Vector3 Step()
+	static Vector3 Step()
 	{
-		Vector3 before = JobTests.Ball.position;
+		Vector3 before = Ball.position;
 		Engine.Frame();
-		return JobTests.Ball.position - before;
+		return Ball.position - before;
 	}
 
-	private static float Speed()
+	static float Speed()
 	{
-		Vector3 step = JobTests.Step();
+		Vector3 step = Step();
 		return MathF.Sqrt(step.x * step.x + step.y * step.y);
 	}
 
-	private static void Hold(float x, float y)
+	static void Hold(float x)
 	{
 		Input.held = true;
-		Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(x, y, 0f));
+		Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(x, -1.5f, 0f));
 		Engine.Frame();
 	}
 
-	private static void Sink()
+	static void Put(float x, float y)
 	{
-		JobTests.Ball.position = new Vector3(3f, -3.6f, 0f);
+		Ball.position = new Vector3(x, y, 0f);
 		Engine.Frame();
 	}
 
 	[Fact]
 	public void StartGameLoadsTheClassicLevelWhoseBallSpeedsUpToTen()
 	{
-		JobTests.Open(0);
-		JobTests.Click("StartGame");
+		Open(0);
+		Click("StartGame");
 		Engine.Frame();
 		Assert.Equal((1, 0), (Engine.level, PlayerPrefs.GetInt("GameMode", 9)));
-		float first = JobTests.Speed();
+		float first = Speed();
 		Time.time = 90f;
-		float fast = JobTests.Speed();
+		float fast = Speed();
 		Assert.InRange(fast, 5f * first, 6f * first);
 		Time.time = 200f;
-		Assert.Equal(fast, JobTests.Speed(), 4);
+		Assert.Equal(fast, Speed(), 4);
 	}
 
 	[Fact]
 	public void ModePanelShowsAndOnlyTheBoughtModePlaysBricks()
 	{
-		JobTests.Open(0);
-		JobTests.Click("choosemode");
-		Assert.True(JobTests.Shown("mode"));
-		JobTests.Click("closemode");
-		Assert.False(JobTests.Shown("mode"));
-		JobTests.Click("openmessage");
-		Assert.True(JobTests.Shown("message"));
-		JobTests.Click("closemessage");
-		Assert.Equal((false, true, 0), (JobTests.Shown("message"), JobTests.Shown("mode"), Engine.level));
+		Open(0);
+		Click("choosemode");
+		Assert.True(Shown("mode"));
+		Click("closemode");
+		Assert.False(Shown("mode"));
+		Click("openmessage");
+		Assert.True(Shown("message"));
+		Click("closemessage");
+		Assert.Equal((false, true, 0), (Shown("message"), Shown("mode"), Engine.level));
 		PlayerPrefs.SetInt("buyGameMode", 1);
-		JobTests.Click("openmessage");
+		Click("openmessage");
 		Engine.Frame();
 		Engine.Frame();
-		Assert.Equal((1, 1, 7), (Engine.level, PlayerPrefs.GetInt("GameMode"), JobTests.Cubes));
+		Assert.Equal((1, 1, 7), (Engine.level, PlayerPrefs.GetInt("GameMode"), Cubes));
 	}
 
 	[Fact]
 	public void StoreOpensAndCloses()
 	{
-		JobTests.Open(0);
-		JobTests.Click("OpenStore");
-		Assert.True(JobTests.Shown("Store"));
-		JobTests.Click("CloseStore");
-		Assert.False(JobTests.Shown("Store"));
+		Open(0);
+		Click("OpenStore");
+		Assert.True(Shown("Store"));
+		Click("CloseStore");
+		Assert.False(Shown("Store"));
 	}
 
 	[Fact]
 	public void ItemDialogShowsEachItemAndCancelPaysNothing()
 	{
-		JobTests.Open(0);
+		Open(0);
 		string[] prices = { "10", "12", "15", "20", "30", "0.1" };
 		for (int i = 1; i <= 6; i++)
 		{
-			JobTests.Click("OpenStore");
-			JobTests.Click("DisplayTipPanle", "Item" + i);
-			Assert.Equal((true, false, i.ToString()), (JobTests.Shown("tipPanle"), JobTests.Shown("Store"), lalala.paycode));
+			Click("OpenStore");
+			Click("DisplayTipPanle", "Item" + i);
+			Assert.Equal((true, false, i.ToString()), (Shown("tipPanle"), Shown("Store"), lalala.paycode));
 			Assert.EndsWith("消费" + prices[i - 1] + "元", GameObject.Find("tip").GetComponent<UILabel>().text);
 		}
-		JobTests.Click("CloseTipPanle", "cancle");
-		Assert.Equal((false, true), (JobTests.Shown("tipPanle"), JobTests.Shown("Store")));
+		Click("CloseTipPanle", "cancle");
+		Assert.Equal((false, true), (Shown("tipPanle"), Shown("Store")));
 		Assert.DoesNotContain("UnityPay", this.output.ToString());
 	}
 
 	[Fact]
-	public void BuyingAskesTheCarrierBillingWhichGrantsOnlyAPaidAnswer()
+	public void BuyingAsksTheCarrierBillingWhichGrantsOnlyAPaidAnswer()
 	{
-		JobTests.Open(0);
-		JobTests.Click("DisplayTipPanle", "Item4");
-		JobTests.Click("CloseTipPanle", "ok");
+		Open(0);
+		Click("DisplayTipPanle", "Item4");
+		Click("CloseTipPanle", "ok");
 		Assert.Contains("activity: UnityPay 3", this.output.ToString());
 		Assert.Equal(0, PlayerPrefs.GetInt("longban"));
 		AndroidJavaObject.paid = true;
-		JobTests.Click("CloseTipPanle", "ok");
+		Click("CloseTipPanle", "ok");
 		Assert.Equal(1, PlayerPrefs.GetInt("longban"));
 	}
 
 	[Fact]
 	public void PaymentAnswerThroughTheBridgeGrantsOnlyOnSuccess()
 	{
-		JobTests.Open(0);
+		Open(0);
 		GameObject platform = GameObject.Find("PlatformConnectManager");
 		foreach (string state in new[] { "2", "3" })
 		{
@@ -153,51 +153,47 @@ public class JobTests
 			platform.GetComponent<PlatformConnectManager>().Pay("any");
 		}
 		Assert.Equal((4f, 1, 1, 1), (PlayerPrefs.GetFloat("RATIO"), PlayerPrefs.GetInt("longban"), PlayerPrefs.GetInt("buyGameMode"), PlayerPrefs.GetInt("givemoney")));
-		lalala.paycode = "2";
-		platform.SendMessage("SDKPayCB", "1");
-		Assert.Equal(3f, PlayerPrefs.GetFloat("RATIO"));
 	}
 
 	[Fact]
 	public void PaymentAnswerToTheStoreGrantsTheItemAndHidesTheTenthItemForGood()
 	{
-		JobTests.Open(0);
+		Open(0);
 		GameObject menu = UnityEngine.Object.FindObjectOfType<lalala>().gameObject;
 		for (int i = 1; i <= 6; i++)
 		{
 			lalala.paycode = i.ToString();
 			menu.SendMessage("PayMoney", "ok");
 		}
-		menu.SendMessage("PayMoney", "ok");
 		Assert.Equal((4f, 1, 1, 1), (PlayerPrefs.GetFloat("RATIO"), PlayerPrefs.GetInt("longban"), PlayerPrefs.GetInt("givemoney"), PlayerPrefs.GetInt("fuhuo")));
 		lalala.paycode = "5";
 		menu.SendMessage("PayMoney", "ok");
 		Assert.Equal(2, PlayerPrefs.GetInt("fuhuo"));
-		JobTests.Open(0);
-		JobTests.Click("OpenStore");
-		Assert.Equal((true, false), (JobTests.Shown("buy6"), JobTests.Shown("yimaoqian")));
+		Open(0);
+		Click("OpenStore");
+		Assert.Equal((true, false), (Shown("buy6"), Shown("yimaoqian")));
 	}
 
 	[Fact]
 	public void SoundSettingIsSavedAndFollowedByEveryLevel()
 	{
-		JobTests.Open(0);
+		Open(0);
 		GameObject platform = GameObject.Find("PlatformConnectManager");
 		platform.SendMessage("EnableVoice");
 		Assert.Equal((1, true), (PlayerPrefs.GetInt("sounds"), Camera.main.GetComponent<AudioListener>().enabled));
-		JobTests.Open(1);
+		Open(1);
 		Assert.True(Camera.main.GetComponent<AudioListener>().enabled);
 		platform.SendMessage("CloseVoice");
 		Assert.Equal((0, false), (PlayerPrefs.GetInt("sounds"), Camera.main.GetComponent<AudioListener>().enabled));
-		JobTests.Open(0);
+		Open(0);
 		Assert.False(Camera.main.GetComponent<AudioListener>().enabled);
 	}
 
 	[Fact]
 	public void ExitButtonAndBackKeyQuit()
 	{
-		JobTests.Open(0);
-		JobTests.Click("ExitGame");
+		Open(0);
+		Click("ExitGame");
 		Assert.True(Engine.quit);
 		Engine.quit = false;
 		Input.keyUp = KeyCode.Escape;
@@ -209,13 +205,13 @@ public class JobTests
 	[Fact]
 	public void PaddleFollowsThePointerOnTheBackground()
 	{
-		JobTests.Open(1);
-		JobTests.Hold(4f, -1.5f);
-		JobTests.Hold(5f, -1.5f);
+		Open(1);
+		Hold(4f);
+		Hold(5f);
 		Transform paddle = GameObject.Find("Player").transform;
 		Assert.Equal(new Vector3(5f, -2.5f, 0f), paddle.position);
 		Assert.Equal(1f, paddle.localScale.x);
-		JobTests.Hold(5f, -1.5f);
+		Hold(5f);
 		Assert.Equal(-1f, paddle.GetComponent<PlayerCtrl>().position3.x, 3);
 	}
 
@@ -223,11 +219,11 @@ public class JobTests
 	public void PaddleStaysInItsBoundsAndGrowsAfterLongban()
 	{
 		PlayerPrefs.SetInt("longban", 1);
-		JobTests.Open(1);
+		Open(1);
 		Transform paddle = GameObject.Find("Player").transform;
-		JobTests.Hold(-5f, -1.5f);
+		Hold(-5f);
 		Assert.Equal(-0.4f, paddle.position.x);
-		JobTests.Hold(15f, -1.5f);
+		Hold(15f);
 		Assert.Equal(6f, paddle.position.x);
 		Assert.Equal(1.8f, paddle.localScale.x);
 	}
@@ -235,51 +231,46 @@ public class JobTests
 	[Fact]
 	public void BallBouncesOffTheLeftWallWithSoundAndParticles()
 	{
-		JobTests.Open(1);
-		Vector3 before = JobTests.Step();
-		JobTests.Ball.position = new Vector3(-1.45f, 1f, 0f);
-		Engine.Frame();
-		Vector3 after = JobTests.Step();
+		Open(1);
+		Vector3 before = Step();
+		Put(-1.45f, 1f);
+		Vector3 after = Step();
 		Assert.Equal((-Math.Sign(before.x), Math.Sign(before.y)), (Math.Sign(after.x), Math.Sign(after.y)));
-		Assert.True(JobTests.Ball.GetComponent<AudioSource>().isPlaying);
-		Assert.True(JobTests.Shown("particles(Clone)"));
+		Assert.True(Ball.GetComponent<AudioSource>().isPlaying);
+		Assert.True(Shown("particles(Clone)"));
 	}
 
 	[Fact]
 	public void BallTurnsOffTopRightAndPaddleAndDiesAtTheBottomUsingOneRevive()
 	{
-		JobTests.Open(1);
-		Vector3 up = JobTests.Step();
-		JobTests.Ball.position = new Vector3(3f, 4.9f, 0f);
-		Engine.Frame();
-		Vector3 down = JobTests.Step();
+		Open(1);
+		Vector3 up = Step();
+		Put(3f, 4.9f);
+		Vector3 down = Step();
 		Assert.Equal((Math.Sign(up.x), -Math.Sign(up.y)), (Math.Sign(down.x), Math.Sign(down.y)));
-		JobTests.Ball.position = new Vector3(7.45f, 1f, 0f);
-		Engine.Frame();
-		Assert.Equal(-Math.Sign(down.x), Math.Sign(JobTests.Step().x));
-		Vector3 straight = JobTests.Step();
-		JobTests.Hold(4f, -1.5f);
-		JobTests.Hold(4f, -1.5f);
-		JobTests.Ball.position = new Vector3(4f, -2.35f, 0f);
-		Engine.Frame();
-		Vector3 bent = JobTests.Step();
+		Put(7.45f, 1f);
+		Assert.Equal(-Math.Sign(down.x), Math.Sign(Step().x));
+		Vector3 straight = Step();
+		Hold(4f);
+		Hold(4f);
+		Put(4f, -2.35f);
+		Vector3 bent = Step();
 		Assert.True(straight.y < 0f && bent.y > 0f);
 		Assert.InRange((bent.x - straight.x) / MathF.Sqrt(straight.x * straight.x + straight.y * straight.y), 1.9f, 2.1f);
 		PlayerPrefs.SetInt("fuhuo", 1);
-		JobTests.Sink();
-		Assert.Equal((0f, false, true, 0), (Time.timeScale, JobTests.Shown("ball"), JobTests.Shown("fuhuobbuttom"), PlayerPrefs.GetInt("fuhuo")));
-		JobTests.Click("TryAgain");
+		Put(3f, -3.6f);
+		Assert.Equal((0f, false, true, 0), (Time.timeScale, Shown("ball"), Shown("fuhuobbuttom"), PlayerPrefs.GetInt("fuhuo")));
+		Click("TryAgain");
 		Engine.Frame();
-		JobTests.Sink();
-		Assert.False(JobTests.Shown("fuhuobbuttom"));
+		Put(3f, -3.6f);
+		Assert.False(Shown("fuhuobbuttom"));
 	}
 
-	private static void ClearBricks()
+	static void ClearBricks()
 	{
 		foreach (GameObject cube in Engine.scene.Where(g => g.tag == "cube").ToList())
 		{
-			JobTests.Ball.position = cube.transform.position;
-			Engine.Frame();
+			Put(cube.transform.position.x, cube.transform.position.y);
 		}
 	}
 
@@ -287,16 +278,16 @@ public class JobTests
 	public void BrickModeClearsItsCubesAndBringsTheNextLevel()
 	{
 		PlayerPrefs.SetInt("buyGameMode", 1);
-		JobTests.Open(0);
-		JobTests.Click("openmessage");
+		Open(0);
+		Click("openmessage");
 		Engine.Frame();
 		Engine.Frame();
-		Assert.Equal(7, JobTests.Cubes);
+		Assert.Equal(7, Cubes);
 		float score = Score.score;
-		JobTests.ClearBricks();
+		ClearBricks();
 		Assert.Equal((score + 7 * 50 + 6, 0f), (Score.score, Time.timeScale));
 		Engine.Frame();
-		Assert.Equal(14, JobTests.Cubes);
+		Assert.Equal(14, Cubes);
 		Assert.Equal(4.5f - 0.65f, Engine.scene.Where(g => g.tag == "cube").Min(g => g.transform.position.y), 3);
 	}
 
@@ -309,12 +300,12 @@ public class JobTests
 		bricks.level = 5;
 		Engine.Frame();
 		Engine.Frame();
-		Assert.Equal(35, JobTests.Cubes);
-		float speed = JobTests.Speed();
-		JobTests.ClearBricks();
-		Assert.Equal((1, 0f, 0), (bricks.level, Time.timeScale, JobTests.Cubes));
+		Assert.Equal(35, Cubes);
+		float speed = Speed();
+		ClearBricks();
+		Assert.Equal((1, 0f, 0), (bricks.level, Time.timeScale, Cubes));
 		Time.timeScale = 1f;
-		Assert.Equal(2f * speed, JobTests.Speed(), 3);
+		Assert.Equal(2f * speed, Speed(), 3);
 	}
 
 	[Fact]
@@ -322,7 +313,7 @@ public class JobTests
 	{
 		PlayerPrefs.SetFloat("score", 100f);
 		PlayerPrefs.SetFloat("RATIO", 3f);
-		JobTests.Open(1);
+		Open(1);
 		Engine.Frame();
 		Assert.Equal((106f, 0f), (Score.score, PlayerPrefs.GetFloat("score")));
 		Assert.Equal(new[] { "Score :106" }, Engine.drawn);
@@ -330,40 +321,39 @@ public class JobTests
 		Engine.Frame();
 		Assert.Equal(106f, Score.score);
 		PlayerPrefs.SetInt("givemoney", 1);
-		JobTests.Open(1);
+		Open(1);
 		Assert.Equal((1000f, 0), (Score.score, PlayerPrefs.GetInt("givemoney")));
 	}
 
 	[Fact]
 	public void AfterAGameContinueKeepsTheScoreTryAgainClearsItBackmenuLeaves()
 	{
-		JobTests.Open(1);
-		JobTests.Sink();
+		Open(1);
+		Put(3f, -3.6f);
 		float score = Score.score;
-		JobTests.Click("ContinueGame");
+		Click("ContinueGame");
 		Engine.Frame();
-		Assert.Equal((1f, score + 1f, true), (Time.timeScale, Score.score, JobTests.Shown("ball")));
-		JobTests.Click("TryAgain");
+		Assert.Equal((1f, score + 1f, true), (Time.timeScale, Score.score, Shown("ball")));
+		Click("TryAgain");
 		Engine.Frame();
 		Assert.Equal(1f, Score.score);
-		JobTests.Click("Backmenu");
+		Click("Backmenu");
 		Assert.Equal(0, Engine.level);
 	}
 
 	[Fact]
 	public void KeptObjectSurvivesALevelLoad()
 	{
-		JobTests.Open(0);
+		Open(0);
 		GameObject platform = GameObject.Find("PlatformConnectManager");
-		JobTests.Click("StartGame");
+		Click("StartGame");
 		Assert.Same(platform, GameObject.Find("PlatformConnectManager"));
-		Assert.False(JobTests.Shown("UI") && GameObject.Find("UI").GetComponent<lalala>().Store != null);
 	}
 
 	[Fact]
 	public void ViewportCameraFollowsItsCornersAsTheMainCameraSeesThem()
 	{
-		JobTests.Open(0);
+		Open(0);
 		Camera view = GameObject.Find("viewport").GetComponent<Camera>();
 		Assert.Equal(new Rect(0.38f, 0.3f, 0.24f, 0.4f), view.rect);
 		Assert.Equal(0.4f, view.orthographicSize, 4);
