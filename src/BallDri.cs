@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class BallDri : MonoBehaviour
@@ -37,7 +36,7 @@ public class BallDri : MonoBehaviour
 
 	private void FixedUpdate()
 	{
-		if ((double)this.speed < 10.0 && this.mode)
+		if (this.speed < 10f && this.mode)
 		{
 			this.speed = Time.time / 30f * 3f + 2f;
 		}

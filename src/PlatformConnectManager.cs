@@ -40,7 +40,7 @@ public class PlatformConnectManager : MonoBehaviour
 		if (Input.GetKeyUp(KeyCode.Escape))
 		{
 			AndroidJavaObject androidJavaObject = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
-			androidJavaObject.Call("exitGame", new object[0]);
+			androidJavaObject.Call("exitGame");
 		}
 	}
 
