@@ -55,20 +55,20 @@ public class SDKConnect : MonoBehaviour
     void EnableVoiceCBFunc()
     {
         PlayerPrefs.SetInt("sounds", 1);
-        AudioListener[] temp = FindObjectsOfType<AudioListener>();
-        foreach (AudioListener audio in temp)
+        AudioListener[] listeners = FindObjectsOfType<AudioListener>();
+        foreach (AudioListener listener in listeners)
         {
-            audio.enabled = true;
+            listener.enabled = true;
         }
     }
 
     void CloseVoiceCBFunc()
     {
         PlayerPrefs.SetInt("sounds", 0);
-        AudioListener[] temp = FindObjectsOfType<AudioListener>();
-        foreach (AudioListener audio in temp)
+        AudioListener[] listeners = FindObjectsOfType<AudioListener>();
+        foreach (AudioListener listener in listeners)
         {
-            audio.enabled = false;
+            listener.enabled = false;
         }
     }
 }

@@ -26,17 +26,17 @@ public class UIViewport : MonoBehaviour
 	{
 		if (this.topLeft != null && this.bottomRight != null)
 		{
-			Vector3 vector = this.sourceCamera.WorldToScreenPoint(this.topLeft.position);
-			Vector3 vector2 = this.sourceCamera.WorldToScreenPoint(this.bottomRight.position);
-			Rect rect = new Rect(vector.x / Screen.width, vector2.y / Screen.height, (vector2.x - vector.x) / Screen.width, (vector.y - vector2.y) / Screen.height);
-			float num = this.fullSize * rect.height;
+			Vector3 topLeftPoint = this.sourceCamera.WorldToScreenPoint(this.topLeft.position);
+			Vector3 bottomRightPoint = this.sourceCamera.WorldToScreenPoint(this.bottomRight.position);
+			Rect rect = new Rect(topLeftPoint.x / Screen.width, bottomRightPoint.y / Screen.height, (bottomRightPoint.x - topLeftPoint.x) / Screen.width, (topLeftPoint.y - bottomRightPoint.y) / Screen.height);
+			float size = this.fullSize * rect.height;
 			if (rect != this.mCam.rect)
 			{
 				this.mCam.rect = rect;
 			}
-			if (this.mCam.orthographicSize != num)
+			if (this.mCam.orthographicSize != size)
 			{
-				this.mCam.orthographicSize = num;
+				this.mCam.orthographicSize = size;
 			}
 		}
 	}

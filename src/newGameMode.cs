@@ -3,7 +3,7 @@ using UnityEngine;
 public class newGameMode : MonoBehaviour
 {
 
-    private int A;
+    private int cubeType;
     public int level = 1;
     public int count;
     public Transform cube1;
@@ -22,8 +22,8 @@ public class newGameMode : MonoBehaviour
                 {
                 for (int j = 0; j < 7; j++)
                     {
-                    A = Random.Range(1, 5);
-                    switch (A)
+                    cubeType = Random.Range(1, 5);
+                    switch (cubeType)
                         {
                         case 1:
                             cubetemp = cube1;
